@@ -1,0 +1,149 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.Tilemaps;
+
+
+public class SkeletonCoroutines : MonoBehaviour
+{
+
+    /// Variables ///
+    SkeletonStateManager manager;
+    private Rigidbody2D rb;
+    GameObject skeleton;
+    BoxCollider2D hitBox;
+    public TilemapCollider2D walls;
+    Vector2 currentPos;
+
+    private const float minPathUpdateTime = 0.2f;
+    private const float pathUpdateMoveThreshold = 0.5f;
+    public Transform target;
+    public float speed = 1;
+    public float turnSpeed = 3;
+    public float turnDst = 5;
+    public float stoppingDst = 10;
+    Path path;
+    Coroutine updatePathRoutine;
+
+    /// Variable Initialization ///
+    void Awake()
+    {
+        manager = GetComponent<SkeletonStateManager>();
+        rb = GetComponent<Rigidbody2D>();
+        skeleton = gameObject;
+        hitBox = GetComponent<BoxCollider2D>();
+    }
+
+    void Update()
+    {
+        currentPos = transform.position;
+    }
+
+    public void StartPathFinding(Transform _target)
+    {
+       target = _target;
+       updatePathRoutine = StartCoroutine(UpdatePath());   
+    }
+
+    public void StopPathFinding()
+    {
+        if(updatePathRoutine != null)
+        {
+            StopCoroutine(updatePathRoutine);
+        }
+    }
+
+    public void OnPathFound(Vector2 [] waypoints, bool pathSuccessful)
+    {
+        if(pathSuccessful)
+        {
+            path = new Path(waypoints, transform.position, turnDst, stoppingDst);
+            StopCoroutine("FollowPath");
+            StartCoroutine("FollowPath");
+            foreach(Vector2 point in waypoints)
+            {
+                Debug.Log("Waypoint Position: " + point.ToString());
+            }
+        }
+    }
+
+    IEnumerator UpdatePath()
+    {
+        if(Time.timeSinceLevelLoad < .3f)
+        {
+            yield return new WaitForSeconds(0.3f);
+        }
+        PathRequestManager.RequestPath(new PathRequest(transform.position, target.position, OnPathFound));
+
+        float sqrMoveThreshold = 0.25f;
+        Vector2 targetPosOld = target.position;
+
+        while (true) 
+        {
+            yield return new WaitForSeconds(minPathUpdateTime);
+            if(((Vector2)target.position - targetPosOld).sqrMagnitude > sqrMoveThreshold)
+            {
+                PathRequestManager.RequestPath(new PathRequest(transform.position, target.position, OnPathFound));
+                targetPosOld = target.position;
+            }
+        }
+
+    }
+
+    IEnumerator FollowPath()
+    {
+        bool followingPath = true;
+        int pathIndex = 0;
+
+        Vector2 currentPos = new Vector2(transform.position.x, transform.position.y);
+        transform.Translate(DirectionalVector(path.lookPoints[0], currentPos).normalized * Time.deltaTime * speed, Space.World);
+
+        float speedPercent = 1;
+
+        while (followingPath == true) 
+        {
+            Vector2 pos2D = new Vector2(transform.position.x, transform.position.y);
+            
+            Debug.Log("path index:" + pathIndex);
+            while (path.turnBoundaries[pathIndex].HasCrossLine(pos2D)) {
+                if(pathIndex == path.finishLineIndex)
+                {
+                    followingPath = false;
+                    break;
+                } else 
+                {
+                    pathIndex ++;
+                }
+            }
+
+            if (followingPath) 
+            {
+                if (pathIndex >= path.slowDownIndex && stoppingDst > 0) 
+                {
+                    speedPercent = Mathf.Clamp01(path.turnBoundaries[path.finishLineIndex].DistanceFromPoint(pos2D) / stoppingDst);
+                    if(speedPercent < 0.01f)
+                        {
+                            followingPath = false;
+                        }
+                }
+                Vector2 currentPos2 = new Vector2(transform.position.x, transform.position.y);
+
+                Debug.Log("Moving towards postion: " + path.lookPoints[pathIndex].ToString());
+                transform.Translate(DirectionalVector(path.lookPoints[pathIndex], pos2D).normalized * Time.deltaTime * speed * speedPercent, Space.World);
+                transform.rotation = Quaternion.Euler(0,0,0);
+                
+            }
+            yield return null;
+        }
+    }
+    public void OnDrawGizmos()
+    {
+        if(path != null)
+            path.DrawWithGizmos();
+    }
+
+    Vector2 DirectionalVector(Vector2 endVector, Vector2 startVector)
+    {
+        return (endVector - startVector);
+    }
+}

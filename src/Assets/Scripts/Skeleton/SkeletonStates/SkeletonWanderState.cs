@@ -1,0 +1,47 @@
+using UnityEngine;
+
+public class SkeletonWanderState : EnemyBaseState
+{   
+    private Vector2 targetPosition;
+    public override void EnterState(SkeletonStateManager skeleton)
+    {
+        targetPosition = GetRandomPosition();
+    }
+
+    public override void UpdateState(SkeletonStateManager skeleton)
+    {
+        //idea is to wander forever
+        Vector2 playerPos = skeleton.player.transform.position;
+        
+        if(skeleton.currentHealth <= 0) skeleton.SwitchState(skeleton.deathState);
+        
+        //Check if player can be seen
+        RaycastHit2D hit = Physics2D.Raycast(skeleton.currentPosition, (playerPos - skeleton.currentPosition).normalized, skeleton.skeletonPreset.viewRange);
+        if(hit.collider != null && hit.distance <= skeleton.skeletonPreset.viewRange){
+            skeleton.SwitchState(skeleton.chaseState);
+        }
+
+        if(skeleton.currentPosition == targetPosition){
+            targetPosition = GetRandomPosition(); //find random position
+        }
+        else{
+            skeleton.animationHandler.isRunning = false;
+            skeleton.movement.MoveTo(targetPosition, skeleton.skeletonPreset.walkingSpeed);
+        }
+
+    }
+
+    public override void FixedUpdateState(SkeletonStateManager skeleton)
+    {
+      
+    }
+
+    public override void OnCollisionEnter(SkeletonStateManager skeleton, Collision collision)
+    {
+
+    }
+
+    private Vector2 GetRandomPosition(){ //will return a random position for skeleton to move towards
+        return Vector2.zero;
+    }
+}

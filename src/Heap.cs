@@ -41,6 +41,25 @@ public partial class Heap<T> where T : IHeapItem<T> {
         }
     }
 
+    public void SortDown(T item) {
+        while (true) {
+            int childIndexLeft = item.HeapIndex * 2 + 1;
+            int childIndexRight = item.HeapIndex * 2 + 2;
+            if (childIndexLeft >= currentItemCount) {
+                return;
+            }
+
+            int swapIndex = childIndexLeft;
+            if (childIndexRight < currentItemCount && items[childIndexRight].CompareTo(items[childIndexLeft]) > 0) {
+                swapIndex = childIndexRight;
+            }
+            if (item.CompareTo(items[swapIndex]) >= 0) {
+                return;
+            }
+            Swap(item, items[swapIndex]);
+        }
+    }
+
     public bool Contains(T item) {
         return item.HeapIndex < currentItemCount && Equals(items[item.HeapIndex], item);
     }
@@ -65,5 +84,12 @@ public partial class Heap<T> where T : IHeapItem<T> {
     
     public void Clear(){
         currentItemCount = 0;
+    }
+}
+
+public interface IHeapItem<T> : IComparable<T> {
+    int HeapIndex {
+        get;
+        set;
     }
 }

@@ -5,7 +5,7 @@ public class SkeletonWanderState : EnemyBaseState
     private Vector2 targetPosition;
     public override void EnterState(SkeletonStateManager skeleton)
     {
-        targetPosition = GetRandomPosition();
+        targetPosition = GetRandomPosition(skeleton);
     }
 
     public override void UpdateState(SkeletonStateManager skeleton)
@@ -22,7 +22,7 @@ public class SkeletonWanderState : EnemyBaseState
         }
 
         if(skeleton.currentPosition == targetPosition){
-            targetPosition = GetRandomPosition(); //find random position
+            targetPosition = GetRandomPosition(skeleton); //find random position
         }
         else{
             skeleton.animationHandler.isRunning = false;
@@ -41,7 +41,7 @@ public class SkeletonWanderState : EnemyBaseState
 
     }
 
-    private Vector2 GetRandomPosition(){ //will return a random position for skeleton to move towards
-        return Vector2.zero;
+    private Vector2 GetRandomPosition(SkeletonStateManager skeleton){ //will return a random position for skeleton to move towards
+        return skeleton.currentPosition + new Vector2(Random.Range(-3, 4), Random.Range(-3, 4));
     }
 }

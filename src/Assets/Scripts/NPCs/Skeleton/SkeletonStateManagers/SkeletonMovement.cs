@@ -44,7 +44,7 @@ public class SkeletonMovement : MonoBehaviour
             animationHandler.horizontal = moveDirection.x;
             animationHandler.vertical = moveDirection.y;
             animationHandler.speed = moveDirection.sqrMagnitude;
-            rb.MovePosition(currentPosition + moveDirection * movementSpeed * Time.deltaTime);
+            rb.MovePosition(Vector2.MoveTowards(currentPosition, targetPosition, movementSpeed * Time.deltaTime));
         }
            
         

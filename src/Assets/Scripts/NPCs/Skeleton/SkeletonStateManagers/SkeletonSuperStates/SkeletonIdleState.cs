@@ -11,6 +11,7 @@ public class SkeletonIdleState : EnemyBaseState
     
     public override void EnterState(SkeletonStateManager skeleton)
     {
+        timer = 0;
         if(skeleton.player == null)
         {
             skeleton.SwitchState(skeleton.deathState);
@@ -35,7 +36,7 @@ public class SkeletonIdleState : EnemyBaseState
                 return;
             }
         } else {
-                if(Time.deltaTime > timer + min_switch){
+                if(timer >= min_switch){
                     skeleton.SwitchState(skeleton.wanderState); 
 
                  }

@@ -1,7 +1,6 @@
 // Stand-in for the Unity player loop: the host (the example, the tests) builds objects in code,
 // registers its scenes here and runs the frames. Not a Unity API.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;

@@ -19,9 +19,9 @@ public static class Level1
         while ((line = input.ReadLine()) != null)
         {
             string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-            float[] numbers = words.Skip(1).Select(Number).ToArray();
             if (words.Length == 0)
                 continue;
+            float[] numbers = words.Skip(1).Select(Number).ToArray();
             if (numbers.Contains(float.NaN))
                 Console.WriteLine(Usage);
             else if (words[0] == "move" && numbers.Length == 2)

@@ -93,7 +93,7 @@ namespace UnityEngine
 
         public bool CompareTag(string tag) => gameObject.CompareTag(tag);
         public T GetComponent<T>() => gameObject.GetComponent<T>();
-        // The stand-in has no hierarchy: an object's children are none.
+        // The stand-in has no hierarchy: this finds the object's own component, as Unity's does first.
         public T GetComponentInChildren<T>() => gameObject.GetComponent<T>();
     }
 

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -27,7 +28,7 @@ public class PathfindingTests : SceneTest
         if (follower == "SimpleUnit")
         {
             var simple = unit.gameObject.AddComponent<SimpleUnit>();
-            (simple.target, simple.speed, simple.turnDst, simple.stoppingDst) = (target, 3, 0.5f, 1);
+            (simple.target, simple.speed, simple.turnDst, simple.stoppingDst) = (target, 3, 0.2f, 1);
             simple.CalledStart();
         }
         if (follower == "SkeletonCoroutines")
@@ -37,12 +38,26 @@ public class PathfindingTests : SceneTest
             skeleton.StartPathFinding(target);
         }
 
+        Vector2 heading = Vector2.zero;
         for (int frame = 0; frame < 1000; frame++)
         {
+            Vector2 before = unit.position;
             World.Step();
             Assert.False(InWall(unit.position), "in the wall at " + (Vector2)unit.position);
+            if (before != (Vector2)unit.position)
+                heading = ((Vector2)unit.position - before).normalized;
+            // SimpleUnit keeps to its speed (a new path steps once before its loop and once in it)
+            if (follower == "SimpleUnit")
+                Assert.InRange(Vector2.Distance(before, unit.position), 0, 2 * 3 * Time.deltaTime + 1e-4f);
         }
         Assert.InRange(Vector2.Distance(unit.position, target.position), 0, 1);
+        if (follower == "SimpleUnit")
+        {
+            // and has turned to face the way it went last
+            var rotation = (System.Numerics.Quaternion)typeof(Quaternion).GetField("q", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(unit.rotation);
+            System.Numerics.Vector3 facing = System.Numerics.Vector3.Transform(System.Numerics.Vector3.UnitZ, rotation);
+            Assert.InRange(facing.X * heading.x + facing.Y * heading.y, 0.9f, 1.01f);
+        }
     }
 
     [Fact]

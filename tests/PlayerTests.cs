@@ -29,20 +29,22 @@ public class PlayerTests : SceneTest
     [Fact]
     public void ClickStrikesTheNpcsInRangeOncePerCooldown()
     {
-        var player = Player(Vector2.zero).GetComponent<PlayerBehavior>();
-        var near = Level1.Skeleton(new Vector2(1, 0), key, heart).GetComponent<SkeletonStateManager>();
-        var far = Level1.Skeleton(new Vector2(5, 0), key, heart).GetComponent<SkeletonStateManager>();
-        var soul = Level1.Soul(new Vector2(-1, 0), null, null).GetComponent<SoulStateManager>();
+        var player = Player(new Vector2(10, 0)).GetComponent<PlayerBehavior>();
+        var near = Level1.Skeleton(new Vector2(11, 0), key, heart).GetComponent<SkeletonStateManager>();
+        var far = Level1.Skeleton(new Vector2(15, 0), key, heart).GetComponent<SkeletonStateManager>();
+        var soul = Level1.Soul(new Vector2(9, 0), null, null).GetComponent<SoulStateManager>();
         World.Run(0.4f);
-        near.transform.position = new Vector2(1, 0);
-        far.transform.position = new Vector2(5, 0);
-        soul.transform.position = new Vector2(-1, 0);
+        near.transform.position = new Vector2(11, 0);
+        far.transform.position = new Vector2(15, 0);
+        soul.transform.position = new Vector2(9, 0);
 
         for (int click = 0; click < 2; click++)
         {
-            Input.mousePosition = new Vector3(1, 0, 0);
+            Input.mousePosition = new Vector3(11, 0, 0);
             Input.buttonDown = 0;
             World.Step();
+            if (click == 0) // struck towards the mouse, seen from the player
+                Assert.Equal((1f, 0f), (player.bodyAnimator.GetFloat("Horizontal"), player.bodyAnimator.GetFloat("Vertical")));
         }
 
         Assert.Equal(30 - player.playerStats.damage, near.currentHealth);

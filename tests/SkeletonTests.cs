@@ -17,13 +17,10 @@ public class SkeletonTests : SceneTest
         Assert.True(skeleton.animationHandler.isRunning);
         Assert.Equal(4 - 0.98f * skeleton.skeletonPreset.runningSpeed, skeleton.transform.position.x, 2);
 
-        var states = new HashSet<object>();
-        for (int frame = 0; frame < 100; frame++)
-        {
+        for (int frame = 0; frame < 100 && State(skeleton) != skeleton.attackState; frame++)
             World.Step();
-            states.Add(State(skeleton));
-        }
-        Assert.Contains(skeleton.attackState, states);
+        World.Run(0.2f);
+        Assert.Same(skeleton.attackState, State(skeleton));
 
         for (int frame = 0; frame < 500 && State(skeleton) != skeleton.chaseState; frame++)
             World.Step();
@@ -31,6 +28,25 @@ public class SkeletonTests : SceneTest
         World.Step();
         Assert.Same(skeleton.wanderState, State(skeleton));
         Assert.False(skeleton.animationHandler.isRunning);
+    }
+
+    [Fact]
+    public void SkeletonDoesNotSeeThePlayerThroughAWall()
+    {
+        Player(Vector2.zero);
+        GameObject wall = Level1.Wall(new Vector2(2, 0), new Vector2(1, 4));
+        var skeleton = Level1.Skeleton(new Vector2(4, 0), key, heart).GetComponent<SkeletonStateManager>();
+        World.Run(1);
+        Assert.Same(skeleton.idleState, State(skeleton));
+
+        wall.transform.position = new Vector2(2, 20);
+        World.Step();
+        Assert.Same(skeleton.chaseState, State(skeleton));
+        wall.transform.position = new Vector2(2, 0);
+        World.Step();
+        Assert.Same(skeleton.wanderState, State(skeleton));
+        World.Run(0.5f);
+        Assert.Same(skeleton.wanderState, State(skeleton));
     }
 
     [Fact]

@@ -75,7 +75,7 @@ public class SoulTests : SceneTest
     public void FurySendsItsArrowsATenthOfASecondApartEachLastingThreeSeconds()
     {
         Player(new Vector2(0, -100));
-        SoulStateManager soul = Soul(Vector2.zero);
+        SoulStateManager soul = Soul(new Vector2(0, -200));
         World.Step();
 
         soul.SwitchState(soul.furySpawnState);
@@ -99,6 +99,8 @@ public class SoulTests : SceneTest
 
         Assert.InRange(count, 5, 49);
         Assert.Equal(count, seen.Count);
+        // looping round the player draws it in
+        Assert.InRange(Vector2.Distance(soul.transform.position, new Vector2(0, -100)), 0, 90);
     }
 
     [Fact]
@@ -114,6 +116,13 @@ public class SoulTests : SceneTest
         World.Run(0.5f * (count - 1) + 0.1f);
 
         List<SkeletonStateManager> skeletons = World.objects.Select(o => o.GetComponent<SkeletonStateManager>()).Where(s => s != null).ToList();
+        // they come out in a line from the Soul above the player, each hiding it from the next: set them apart below it
+        for (int i = 0; i < skeletons.Count; i++)
+        {
+            skeletons[i].movement.DisableMovement(false);
+            skeletons[i].transform.position = new Vector2(3 * i - 4.5f, -3);
+        }
+        World.Run(0.04f);
         Assert.InRange(count, 1, 4);
         Assert.Equal(count, skeletons.Count);
         Assert.All(skeletons, s => Assert.Equal(s.skeletonPreset.maxHP, s.currentHealth));

@@ -68,7 +68,7 @@ public class SoulMovement : MonoBehaviour
             Vector2 pos = new Vector2(x, y);
 
             handler.MoveTowards(pos);
-            rb.AddForce(RemapVectorForRB(pos + currentPos), ForceMode2D.Impulse);
+            rb.AddForce(RemapVectorForRB(pos), ForceMode2D.Impulse);
 
             currentPointCircle++;
             if(currentPointCircle >= circleRes){
@@ -99,6 +99,7 @@ public class SoulMovement : MonoBehaviour
             }
 
             Vector2 pos = waypointsQueue.Dequeue();
+            pos = pos == playerPosPlaceholder ? playerPos : playerPos + pos;   //offsets are from the player
 
             handler.MoveTowards(pos);
             rb.AddForce(RemapVectorForRB(pos), ForceMode2D.Impulse);

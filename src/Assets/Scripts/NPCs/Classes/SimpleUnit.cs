@@ -78,13 +78,13 @@ public class SimpleUnit : MonoBehaviour
 
         Vector2 currentPos = new Vector2(transform.position.x, transform.position.y);
         transform.Translate(DirectionalVector(path.lookPoints[0], currentPos).normalized * Time.deltaTime * speed, Space.World);
+        transform.LookAt(path.lookPoints[0]);
 
         float speedPercent = 1;
 
         while (followingPath == true) 
         {
             Vector2 pos2D = new Vector2(transform.position.x, transform.position.y);
-            transform.LookAt(path.lookPoints[0]);
             
             Debug.Log("path index:" + pathIndex);
             while (path.turnBoundaries[pathIndex].HasCrossLine(pos2D)) {
@@ -110,7 +110,7 @@ public class SimpleUnit : MonoBehaviour
                 }
                 Quaternion targetRotation = Quaternion.LookRotation(path.lookPoints[pathIndex] - (Vector2)transform.position);
                 transform.rotation = Quaternion.Lerp(transform.rotation, targetRotation, Time.deltaTime * turnSpeed);
-                var lookPoint = DirectionalVector(path.lookPoints[pathIndex], transform.position);
+                var lookPoint = DirectionalVector(path.lookPoints[pathIndex], transform.position).normalized;
                 Vector2 currentPos2 = new Vector2(transform.position.x, transform.position.y);            
                
                 transform.Translate(new Vector3(lookPoint.x, lookPoint.y, 0) * Time.deltaTime * speed * speedPercent, Space.World);

@@ -40,7 +40,7 @@ public class PlayerBehavior : MonoBehaviour
             timer = Time.time;
             bodyAnimator.SetFloat("Speed",0);
             isAttacking = true;
-            attackPos = DirectionalVector(attackPos, currentPosition).normalized;
+            attackPos = attackPos.normalized;
             Attack(attackPos);
 
         }

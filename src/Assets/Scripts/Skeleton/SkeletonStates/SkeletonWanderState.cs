@@ -13,11 +13,11 @@ public class SkeletonWanderState : EnemyBaseState
         //idea is to wander forever
         Vector2 playerPos = skeleton.player.transform.position;
         
-        if(skeleton.currentHealth <= 0) skeleton.SwitchState(skeleton.deathState);
+        if(skeleton.currentHealth <= 0) { skeleton.SwitchState(skeleton.deathState); return; }
         
         //Check if player can be seen
         RaycastHit2D hit = Physics2D.Raycast(skeleton.currentPosition, (playerPos - skeleton.currentPosition).normalized, skeleton.skeletonPreset.viewRange);
-        if(hit.collider != null && hit.distance <= skeleton.skeletonPreset.viewRange){
+        if(hit.collider != null && hit.collider.CompareTag("Player") && hit.distance <= skeleton.skeletonPreset.viewRange){
             skeleton.SwitchState(skeleton.chaseState);
         }
 

@@ -14,12 +14,13 @@ public class SkeletonAttackState : EnemyBaseState
         if(skeleton.currentHealth <= 0)
         {
             skeleton.SwitchState(skeleton.deathState);
+            return;
         }
 
         RaycastHit2D hit = Physics2D.Raycast(skeleton.currentPosition, 
                                                 (targetPosition - skeleton.currentPosition).normalized, 
                                                 skeleton.skeletonPreset.viewRange);
-        if(hit.collider != null)
+        if(hit.collider != null && hit.collider.CompareTag("Player"))
         {
             if(hit.distance > skeleton.skeletonPreset.attackRange)
             {
@@ -30,7 +31,7 @@ public class SkeletonAttackState : EnemyBaseState
             skeleton.SwitchState(skeleton.wanderState);
         }
 
-        if(Vector2.Distance(skeleton.currentPosition, targetPosition) < skeleton.skeletonPreset.viewRange)
+        if(Vector2.Distance(skeleton.currentPosition, targetPosition) > skeleton.skeletonPreset.viewRange)
         {
             skeleton.SwitchState(skeleton.idleState);
         }

@@ -15,7 +15,7 @@ public class SkeletonChaseState : EnemyBaseState
       RaycastHit2D hit = Physics2D.Raycast(skeleton.currentPosition, 
                                                 (targetPosition - skeleton.currentPosition).normalized, 
                                                 skeleton.skeletonPreset.viewRange);
-      if(hit.collider != null)
+      if(hit.collider != null && hit.collider.CompareTag("Player"))
       {
         if(hit.distance <= skeleton.skeletonPreset.attackRange)
         {

@@ -28,7 +28,7 @@ public class SkeletonIdleState : EnemyBaseState
                                                 (targetPosition - skeleton.currentPosition).normalized, 
                                                 skeleton.skeletonPreset.viewRange);
             // see if hit is not null                                    
-        if(hit.collider != null)
+        if(hit.collider != null && hit.collider.CompareTag("Player"))
         {
             if(hit.distance <= skeleton.skeletonPreset.viewRange)
             {

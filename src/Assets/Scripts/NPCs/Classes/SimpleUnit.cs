@@ -110,10 +110,10 @@ public class SimpleUnit : MonoBehaviour
                 }
                 Quaternion targetRotation = Quaternion.LookRotation(path.lookPoints[pathIndex] - (Vector2)transform.position);
                 transform.rotation = Quaternion.Lerp(transform.rotation, targetRotation, Time.deltaTime * turnSpeed);
-                var lookPoint = DirectionalVector(path.lookPoints[pathIndex], transform.position).normalized;
+                var direction = DirectionalVector(path.lookPoints[pathIndex], transform.position).normalized;
                 Vector2 currentPos2 = new Vector2(transform.position.x, transform.position.y);            
                
-                transform.Translate(new Vector3(lookPoint.x, lookPoint.y, 0) * Time.deltaTime * speed * speedPercent, Space.World);
+                transform.Translate(new Vector3(direction.x, direction.y, 0) * Time.deltaTime * speed * speedPercent, Space.World);
 
                 
             }

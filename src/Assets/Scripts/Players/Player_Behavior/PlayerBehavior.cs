@@ -59,11 +59,11 @@ public class PlayerBehavior : MonoBehaviour
         bodyAnimator.SetFloat("Horizontal", pos.x);
         bodyAnimator.SetFloat("Vertical", pos.y);
         faceAnimator.SetTrigger("Attack");
-        Collider2D[] processEnemyOverlapsAttack = Physics2D.OverlapCircleAll(currentPosition,
+        Collider2D[] enemiesInRange = Physics2D.OverlapCircleAll(currentPosition,
                                                     playerStats.attackRange,
                                                     npcMask); // (Collider2D[] attributes) PHYSICS CIRCLE OVERLAP ALL COLLIDERS!!! //
 
-        foreach (Collider2D enemy in processEnemyOverlapsAttack)
+        foreach (Collider2D enemy in enemiesInRange)
         {
             if(enemy.CompareTag("Skeleton")){
                 enemy.transform.gameObject.GetComponent<SkeletonStateManager>().TakeDamage(playerStats.damage);

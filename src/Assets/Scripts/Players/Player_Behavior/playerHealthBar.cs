@@ -11,7 +11,7 @@ public class playerHealthBar : MonoBehaviour
     public PlayerPreset preset;
     private float maxHP;
     private GameObject player;
-    bool tmpBool;
+    bool deathLogged;
 
     // Start is called before the first frame update
     void Start()
@@ -41,9 +41,9 @@ public class playerHealthBar : MonoBehaviour
     public void Die()
     {
         SceneManager.LoadScene("Level1");
-        if(!tmpBool)
+        if(!deathLogged)
         {
-            tmpBool = true;
+            deathLogged = true;
         Debug.Log("Player has died");
         }
     }

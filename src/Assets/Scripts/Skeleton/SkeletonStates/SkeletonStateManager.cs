@@ -57,8 +57,8 @@ public class SkeletonStateManager : MonoBehaviour
         if(currentHealth <= 0) SwitchState(deathState);
     }
 
-    public void Regen(float amo){
-        currentHealth +=amo;
+    public void Regen(float amount){
+        currentHealth +=amount;
         currentHealth = Mathf.Clamp(currentHealth, 0, skeletonPreset.maxHP);
     }
 

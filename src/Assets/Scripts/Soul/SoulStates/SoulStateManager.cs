@@ -66,8 +66,8 @@ public class SoulStateManager : MonoBehaviour
       if(currentHealth <= 0) SwitchState(deathState);
     }
 
-    public void Regen(float amo){
-      currentHealth += amo;
+    public void Regen(float amount){
+      currentHealth += amount;
       currentHealth = Mathf.Clamp(currentHealth, 0, soulPreset.maxHP);
     }
 }

@@ -60,9 +60,9 @@ public class SkeletonMovement : MonoBehaviour
        
     }
 
-    public void DisableMovement(bool m)
+    public void DisableMovement(bool moving)
     {
-        isMoving = m;
+        isMoving = moving;
     }
 
     

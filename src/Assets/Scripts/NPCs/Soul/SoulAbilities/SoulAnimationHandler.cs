@@ -24,7 +24,7 @@ public class SoulAnimationHandler : MonoBehaviour
 
     public void MoveTowards(Vector2 pos)
     {
-        Vector2 frogLocation = pos - (Vector2)transform.position;
-        lookAtPos = frogLocation.normalized;
+        Vector2 direction = pos - (Vector2)transform.position;
+        lookAtPos = direction.normalized;
     }
 }

@@ -6,7 +6,7 @@ public class SkeletonIdleState : EnemyBaseState
 
     private float min_switch = 5f;
     private float timer;
-    private bool inVokedWander;
+    private bool invokedWander;
 
     
     public override void EnterState(SkeletonStateManager skeleton)

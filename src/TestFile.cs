@@ -53,7 +53,7 @@ public class TestFile : MonoBehaviour
   	}
   		PathRequestManager.RequestPath (new PathRequest(transform.position,target.position, OnPathFound));
 
-  		float sqrMoveThreshold = 0.25f;
+  		float sqrMoveThreshold = pathUpdateMoveThreshold * pathUpdateMoveThreshold;
   		Vector2 targetPosOld = target.position;
       
   		while (true) {

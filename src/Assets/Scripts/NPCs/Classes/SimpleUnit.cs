@@ -56,7 +56,7 @@ public class SimpleUnit : MonoBehaviour
         }
         PathRequestManager.RequestPath(new PathRequest(transform.position, target.position, OnPathFound));
 
-        float sqrMoveThreshold = 0.25f;
+        float sqrMoveThreshold = pathUpdateMoveThreshold * pathUpdateMoveThreshold;
         Vector2 targetPosOld = target.position;
 
         while (true) 
@@ -111,7 +111,6 @@ public class SimpleUnit : MonoBehaviour
                 Quaternion targetRotation = Quaternion.LookRotation(path.lookPoints[pathIndex] - (Vector2)transform.position);
                 transform.rotation = Quaternion.Lerp(transform.rotation, targetRotation, Time.deltaTime * turnSpeed);
                 var direction = DirectionalVector(path.lookPoints[pathIndex], transform.position).normalized;
-                Vector2 currentPos2 = new Vector2(transform.position.x, transform.position.y);            
                
                 transform.Translate(new Vector3(direction.x, direction.y, 0) * Time.deltaTime * speed * speedPercent, Space.World);
 

@@ -48,7 +48,6 @@ public class Projectile : MonoBehaviour
     private Vector2 RemapVectorForRB(Vector2 pos)
     {
         
-        Vector2 tempCur = transform.position;
-        return (pos - tempCur).normalized;
+        return (pos - (Vector2)transform.position).normalized;
     }
 }

@@ -75,7 +75,7 @@ public class SkeletonCoroutines : MonoBehaviour
         }
         PathRequestManager.RequestPath(new PathRequest(transform.position, target.position, OnPathFound));
 
-        float sqrMoveThreshold = 0.25f;
+        float sqrMoveThreshold = pathUpdateMoveThreshold * pathUpdateMoveThreshold;
         Vector2 targetPosOld = target.position;
 
         while (true) 
@@ -126,7 +126,6 @@ public class SkeletonCoroutines : MonoBehaviour
                             followingPath = false;
                         }
                 }
-                Vector2 currentPos2 = new Vector2(transform.position.x, transform.position.y);
 
                 Debug.Log("Moving towards postion: " + path.lookPoints[pathIndex].ToString());
                 transform.Translate(DirectionalVector(path.lookPoints[pathIndex], pos2D).normalized * Time.deltaTime * speed * speedPercent, Space.World);

@@ -40,7 +40,6 @@ public class PlayerBehavior : MonoBehaviour
             timer = Time.time;
             bodyAnimator.SetFloat("Speed",0);
             isAttacking = true;
-            attackPos = attackPos.normalized;
             Attack(attackPos);
 
         }
